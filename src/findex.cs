@@ -57,7 +57,7 @@ namespace RenbeVio
             this.label_user.Name = "label_user";
             this.label_user.Size = new System.Drawing.Size(300, 24);
             this.label_user.TabIndex = 0;
-            this.label_user.Text = UserObject.realname;
+            this.label_user.Text = "游客";
             // 
             // button_login
             // 
