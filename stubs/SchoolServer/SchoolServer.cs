@@ -34,6 +34,7 @@ namespace RenbeVio.Stubs
         static readonly Dictionary<string, string[]> clients = new Dictionary<string, string[]>();
 
         HttpServer server;
+        WebSocketServiceHost host;
         Timer pinger;
         byte[] placeholder;
 
@@ -70,7 +71,7 @@ namespace RenbeVio.Stubs
             server.OnGet += (sender, e) => reply(e.Request, e.Response);
             server.OnPost += (sender, e) => reply(e.Request, e.Response);
             server.Start();
-            WebSocketServiceHost host = server.WebSocketServices[push.AbsolutePath];
+            host = server.WebSocketServices[push.AbsolutePath];
             pinger = new Timer(state => host.Sessions.Broadcast("{\"type\":\"ping\"}"), null, 20000, 20000);
         }
 
@@ -155,7 +156,6 @@ namespace RenbeVio.Stubs
             msg["state"] = state;
             if (room != null)
             {
-                WebSocketServiceHost host = server.WebSocketServices[new Uri(ConfigurationManager.AppSettings["websocketserver"]).AbsolutePath];
                 string data = msg.ToString(Formatting.None);
                 string[] ids;
                 lock (sync) { ids = clients.Where(c => c.Value[0] == room[0]).Select(c => c.Key).ToArray(); }
