@@ -239,7 +239,7 @@ namespace RenbeVio
                 foreach (string mystr in arrdevlist)
                 { 
 
-                    if (mystr.IndexOf("ffmpeg version") < 0 && mystr.IndexOf("DirectShow video devices") < 0 && mystr.IndexOf("DirectShow audio devices") < 0 && mystr.IndexOf("Alternative name") < 0 || mystr.IndexOf("Could not enumerate") >= 0)
+                    if (!(mystr.IndexOf("ffmpeg version") < 0 && mystr.IndexOf("DirectShow video devices") < 0 && mystr.IndexOf("DirectShow audio devices") < 0 && mystr.IndexOf("Alternative name") < 0) || mystr.IndexOf("Could not enumerate") >= 0)
                     {
                         continue;
                     }
@@ -509,7 +509,7 @@ namespace RenbeVio
                 return;
             }
            
-            if (!File.Exists(savefolder + "\\" + savefilename))
+            if (!File.Exists(installfolder + "\\" + savefolder + "\\" + savefilename))
             {
                 MessageBox.Show("录屏文件不存在");
                 return;
@@ -520,7 +520,7 @@ namespace RenbeVio
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 string foldername = dialog.SelectedPath;
-                File.Copy(savefolder + "\\" + savefilename, foldername + @"\录屏_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".mp4");
+                File.Copy(installfolder + "\\" + savefolder + "\\" + savefilename, foldername + @"\录屏_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".mp4");
                 MessageBox.Show("保存成功");
             }
 

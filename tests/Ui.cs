@@ -56,7 +56,7 @@ namespace RenbeVio.Tests
         public static void Handle(Form form, string handler)
         {
             form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(form, new object[] { null, EventArgs.Empty });
+                .Invoke(form, new object[] { null, null });
         }
 
         public static T Find<T>(Form form, string name) where T : Control
