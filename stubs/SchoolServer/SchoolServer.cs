@@ -75,12 +75,6 @@ namespace RenbeVio.Stubs
             pinger = new Timer(state => host.Sessions.Broadcast("{\"type\":\"ping\"}"), null, 20000, 20000);
         }
 
-        public void Stop()
-        {
-            pinger.Dispose();
-            server.Stop();
-        }
-
         void reply(WebSocketSharp.Net.HttpListenerRequest req, WebSocketSharp.Net.HttpListenerResponse res)
         {
             string path = req.Url.AbsolutePath;
