@@ -110,16 +110,14 @@ namespace RenbeVio
 
             string posturl = Config.homeurl + "/winapi/luping/getparams?username=" + UserObject.username + "&token=" + md5str;
 
-            System.Net.WebClient webclient = new System.Net.WebClient();
-            byte[] responseArray = webclient.DownloadData(posturl);//跟指定的站点大获返回信息
-
-            
-            string result= System.Text.Encoding.ASCII.GetString(responseArray);
-            webclient.Dispose();
-
             JObject jobject;
             try
             {
+                System.Net.WebClient webclient = new System.Net.WebClient();
+                byte[] responseArray = webclient.DownloadData(posturl);//跟指定的站点大获返回信息
+                string result= System.Text.Encoding.ASCII.GetString(responseArray);
+                webclient.Dispose();
+
                 jobject = (JObject)JsonConvert.DeserializeObject(result);
             }
             catch (Exception ex)
@@ -396,10 +394,10 @@ namespace RenbeVio
         //窗体被关闭时
         private void  Frecorder_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (this.recproc != null)
+            if (this.recproc != null && !this.recproc.HasExited)
             {
                 this.recproc.StandardInput.WriteLine("q");
-                this.recproc.WaitForExit(2000);
+                this.recproc.WaitForExit();
             }
 
             if (this.childThread != null)
@@ -426,10 +424,10 @@ namespace RenbeVio
             button_stop.Enabled = false;
             button_saveas.Enabled = true;
 
-            if (this.recproc != null)
+            if (this.recproc != null && !this.recproc.HasExited)
             {
                 this.recproc.StandardInput.WriteLine("q");
-                this.recproc.WaitForExit(2000);
+                this.recproc.WaitForExit();
             }
 
             if (this.childThread != null)
@@ -540,7 +538,7 @@ namespace RenbeVio
                     foreach (Process p in instance)
 
                     {
-                        if (!p.HasExited)
+                        if (!p.HasExited && this.recproc != null && p.Id == this.recproc.Id)
 
                         {
                             p.Kill();

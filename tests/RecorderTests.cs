@@ -61,7 +61,10 @@ namespace RenbeVio.Tests
             {
                 Ui.Find<CheckBox>(recorder, "checkBox_audiosrc_2").Checked = true;
                 Ui.Find<TextBox>(recorder, "textBox_watermark").Text = "人贝 'test'";
+                Process other = Process.Start(new ProcessStartInfo("ffmpeg", "-nostdin -v quiet -re -f lavfi -i anullsrc -f null -") { UseShellExecute = false });
                 string file = Record(recorder);
+                Assert.False(other.HasExited);
+                other.Kill();
 
                 Assert.Matches(@"^video\\" + DateTime.Now.Year + DateTime.Now.Month + @"\\" + DateTime.Now.Day + "$", recorder.savefolder);
                 Assert.Matches("^[0-9a-f]{32}\\.mp4$", recorder.savefilename);
@@ -74,6 +77,8 @@ namespace RenbeVio.Tests
                 Assert.Contains("\"money\":8.0", Ui.Get("/winapi/luping/getparams?username=recording&token=" + token));
                 string page = Ui.Get("/winapi/autologin/index?username=recording&token=" + token + "&hudong=lupinghistory");
                 Assert.Contains(recorder.savefolder + "\\" + recorder.savefilename + "</td><td>mp4</td><td>" + new FileInfo(file).Length, page);
+
+                Ui.Handle(recorder, "Frecorder_FormClosed");
             }
         }
 
@@ -136,6 +141,13 @@ namespace RenbeVio.Tests
                 Assert.Equal(new[] { "audio_sniffer注册失败，请以管理员身份运行本软件。" }, Ui.Answering(() => Ui.Handle(recorder, "button_start_Click")));
                 Assert.True(Ui.Find<Button>(recorder, "button_start").Enabled);
                 Assert.Empty(Process.GetProcessesByName("ffmpeg"));
+
+                // A camera that was listed and is gone by the start: ffmpeg ends at once, and stop still works.
+                Ui.Find<CheckBox>(recorder, "checkBox_audiosrc_1").Checked = false;
+                Ui.Find<ComboBox>(recorder, "comboBox_camera").SelectedIndex = Ui.Find<ComboBox>(recorder, "comboBox_camera").Items.Add("Unplugged Camera");
+                Assert.Empty(Ui.Answering(() => Ui.Handle(recorder, "button_start_Click")));
+                Ui.Pump(1000);
+                Ui.Handle(recorder, "button_stop_Click");
             }
 
             string ffmpeg = Path.Combine(Config.get_install_folder(), "ffmpeg.exe");
