@@ -95,8 +95,8 @@ namespace RenbeVio
                 JObject msgobj = (JObject)JsonConvert.DeserializeObject(jsonstr);
                 if (msgobj["type"].ToString() == "ping")  //如果服务器发来ping命令
                 {
-                    data = "{\"type\":\"pong\"}";
-                    wsocket_login.Send(data);
+                    string pong = "{\"type\":\"pong\"}";
+                    wsocket_login.Send(pong);
                 }
                 else if (msgobj["type"].ToString() == "login_weixin_ok")
                 {
@@ -128,6 +128,8 @@ namespace RenbeVio
                 if (login_flag == 0)
                 {
                     //方案1：重新打开连接，恢复登录状态
+                    // A failed Connect raises OnClose again: the wait keeps the attempts a second apart.
+                    System.Threading.Thread.Sleep(1000);
                     wsocket_login.Connect();
                     // After a reconnect the server must be told again which room and token this
                     // client waits on.
@@ -231,6 +233,12 @@ namespace RenbeVio
 
         protected override void Dispose(bool disposing)
         {
+            // A window closed without a scan closes its socket too, and OnClose does not reconnect.
+            if (disposing && wsocket_login != null)
+            {
+                login_flag = 1;
+                wsocket_login.Close();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

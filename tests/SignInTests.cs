@@ -46,12 +46,18 @@ namespace RenbeVio.Tests
         }
 
         [Fact]
-        public void DroppedConnectionRejoinsTheRoom()
+        public void DroppedConnectionRejoinsTheRoomAlsoAfterTheServerWasDown()
         {
             using (findex main = new findex())
             {
                 flogin login = OpenLogin(main);
                 login.wsocket_login.Close();
+                Ui.Pump(500);
+
+                Ui.Server.Stop();
+                Ui.Pump(1500);
+                Ui.Server.Start();
+                Assert.True(Ui.WaitFor(() => login.wsocket_login.ReadyState == WebSocketState.Open, 5000));
                 Ui.Pump(500);
                 Ui.Get("/stub/weixin/scan?state=" + login.room_token + "&username=zhaoliu");
                 Assert.True(Ui.WaitFor(() => login.IsDisposed));

@@ -16,9 +16,11 @@ namespace RenbeVio.Tests
     // Drives the program's forms on the test thread, against the stand-in school server.
     static class Ui
     {
+        public static readonly SchoolServer Server = new SchoolServer();
+
         static Ui()
         {
-            new SchoolServer().Start();
+            Server.Start();
         }
 
         public static string Get(string path)

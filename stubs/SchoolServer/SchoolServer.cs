@@ -26,6 +26,9 @@ namespace RenbeVio.Stubs
     {
         public const double price = 2;
         static readonly string apisecret = ConfigurationManager.AppSettings["apisecret"];
+        // Read once: Mono has given null settings to a later read on another thread.
+        static readonly Uri home = new Uri(ConfigurationManager.AppSettings["homeurl"]);
+        static readonly Uri push = new Uri(ConfigurationManager.AppSettings["websocketserver"]);
         static readonly object sync = new object();
         static readonly Dictionary<string, JObject> users = new Dictionary<string, JObject>();
         static readonly Dictionary<string, double> money = new Dictionary<string, double>();
@@ -64,8 +67,6 @@ namespace RenbeVio.Stubs
                 image.Save(stream, ImageFormat.Png);
                 placeholder = stream.ToArray();
             }
-            Uri home = new Uri(ConfigurationManager.AppSettings["homeurl"]);
-            Uri push = new Uri(ConfigurationManager.AppSettings["websocketserver"]);
             server = new HttpServer(IPAddress.Loopback, home.Port);
             server.AddWebSocketService<LoginRoom>(push.AbsolutePath);
             server.OnGet += (sender, e) => reply(e.Request, e.Response);
@@ -73,6 +74,13 @@ namespace RenbeVio.Stubs
             server.Start();
             host = server.WebSocketServices[push.AbsolutePath];
             pinger = new Timer(state => host.Sessions.Broadcast("{\"type\":\"ping\"}"), null, 20000, 20000);
+        }
+
+        // For tests only: the server goes away, as in a restart, until Start is called again.
+        public void Stop()
+        {
+            pinger.Dispose();
+            server.Stop();
         }
 
         void reply(WebSocketSharp.Net.HttpListenerRequest req, WebSocketSharp.Net.HttpListenerResponse res)
