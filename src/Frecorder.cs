@@ -187,7 +187,7 @@ namespace RenbeVio
                 this.cmdproc.StandardInput.WriteLine("regsvr32 /s \"" + installfolder + "\\audio_sniffer.dll\"");
                 this.cmdproc.StandardInput.WriteLine("regsvr32 /s \"" + installfolder + "\\audio_sniffer-x64.dll\"");
                 this.cmdproc.StandardInput.WriteLine("exit");
-                string str0 = this.cmdproc.StandardOutput.ReadToEnd();
+                this.cmdproc.StandardOutput.ReadToEnd();
                 this.cmdproc.WaitForExit();
                 this.cmdproc.Close();
             }
@@ -407,7 +407,7 @@ namespace RenbeVio
 
             try
             {
-                this.CloseApplica("ffmpeg");
+                this.CloseApplication("ffmpeg");
             }
             catch (System.Exception)
             {
@@ -437,7 +437,7 @@ namespace RenbeVio
 
             try
             {
-                this.CloseApplica("ffmpeg");
+                this.CloseApplication("ffmpeg");
             }
             catch(System.Exception)
             {
@@ -525,7 +525,7 @@ namespace RenbeVio
 
         }
 
-        private void CloseApplica(string ArrayProcessName)
+        private void CloseApplication(string ArrayProcessName)
         {
 
             string[] ProcessNameArray = ArrayProcessName.Split(',');
