@@ -127,7 +127,7 @@ namespace RenbeVio
                 //如果已经登陆成功，就不要再要求重新登陆了
                 if (login_flag == 0)
                 {
-                    //方案1：重新打开连接，恢复登录状态
+                    //重新打开连接，恢复登录状态
                     // A failed Connect raises OnClose again: the wait keeps the attempts a second apart.
                     System.Threading.Thread.Sleep(1000);
                     wsocket_login.Connect();
